@@ -36,7 +36,8 @@ namespace Mafi.Core.Mods {
     public void RegisterAllProducts(Assembly assembly) {
       foreach (var type in (assembly ?? modAssembly).GetTypes())
         foreach (var field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
-          if (field.GetValue(null) is ProductProto product) Protos.Add(product);
+          if (field.FieldType.IsAssignableTo(typeof(ProductProto)) && field.GetValue(null) is ProductProto product)
+            Protos.Add(product);
     }
 
     public void RegisterData<T>(T data) where T : class, IModData, new() => (data ?? new T()).RegisterData(this);
