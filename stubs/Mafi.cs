@@ -6,7 +6,7 @@ namespace Mafi {
     public static void Info(string message) => Console.WriteLine(message);
   }
 
-  public readonly struct Option<T> where T : class {
+  public readonly struct Option<T> {
     public T ValueOrNull { get; private init; }
     public static implicit operator Option<T>(T value) => new Option<T> { ValueOrNull = value };
   }
