@@ -11,7 +11,7 @@ namespace WindPower {
   public static class MyExtensions {
     public static ImmutableArray<T> ToImmutableArray<T>(this Option<T> option) where T : class {
       Lyst<T> list = new Lyst<T>();
-      list.Add(option.ValueOrNull);
+      if (option.ValueOrNull is T value) list.Add(value);
       return list.ToImmutableArray();
     }
 

@@ -97,6 +97,7 @@ public class WindPowerTests {
     Assert.Equal((new Tile3f(0, 0, 3), new Tile2f(1, 2)), (position3f, position2f));
     Assert.False(belt.HasPosition(out position3f));
     Assert.Equal(Tile3f.Zero, position3f);
+    Assert.Empty(new Option<string>().ToImmutableArray());
   }
 
   [Fact]
