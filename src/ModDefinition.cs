@@ -1,7 +1,6 @@
 using Mafi;
 using Mafi.Base;
 using Mafi.Core.Mods;
-using System.Reflection;
 
 namespace WindPower {
   public sealed class ModDefinition : DataOnlyMod {
@@ -15,7 +14,7 @@ namespace WindPower {
 
     public override void RegisterPrototypes(ProtoRegistrator registrator) {
       Log.Info("WindPower: registering prototypes");
-      registrator.RegisterAllProducts((Assembly)null);
+      registrator.RegisterAllProducts(null);
       registrator.RegisterData<Entities>(null);
       registrator.RegisterDataWithInterface<IResearchNodesData>();
     }
