@@ -21,7 +21,7 @@ namespace WindPower {
     /// </summary>
     public static string GetIcon(this IEntity entity) {
       if (entity is LayoutEntityBase layoutEntity) return layoutEntity.Prototype.Graphics.IconPath;
-      if (entity is DynamicGroundEntity dynamicEntity) return ((DynamicEntityProto.Gfx)dynamicEntity.Prototype.Graphics).IconPath;
+      if (entity is DynamicGroundEntity dynamicEntity) return dynamicEntity.Prototype.Graphics.IconPath;
       if (entity is Transport transport) return transport.Prototype.Graphics.IconPath;
       return "Assets/Unity/UserInterface/General/Empty128.png";
     }

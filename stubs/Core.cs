@@ -88,9 +88,7 @@ namespace Mafi.Core.Entities.Static.Layout {
 }
 
 namespace Mafi.Core.Entities.Dynamic {
-  public class DynamicEntityProto(string id, DynamicEntityProto.Gfx graphics) : EntityProto(id, graphics) {
-    public class Gfx(string iconPath) : EntityGfx(iconPath);
-  }
+  public class DynamicEntityProto(string id, EntityGfx graphics) : EntityProto(id, graphics);
 
   public class DynamicGroundEntity(DynamicEntityProto prototype, Tile3f position) : IEntity {
     public DynamicEntityProto Prototype { get; } = prototype;

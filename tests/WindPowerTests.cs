@@ -90,7 +90,7 @@ public class WindPowerTests {
   public void EntityHelpersFindIconsAndPositions() {
     var turbine = Build(3);
     var blank = "Assets/Unity/UserInterface/General/Empty128.png";
-    var truck = new DynamicGroundEntity(new DynamicEntityProto("truck", new DynamicEntityProto.Gfx("truck.png")), new Tile3f(1, 2, 3));
+    var truck = new DynamicGroundEntity(new DynamicEntityProto("truck", new EntityGfx("truck.png")), new Tile3f(1, 2, 3));
     var belt = new Transport(new EntityProto("belt", new EntityGfx("belt.png")));
     Assert.Equal([blank, "truck.png", "belt.png", blank], new IEntity[] { turbine, truck, belt, new OtherEntity() }.Select(e => e.GetIcon()));
     Assert.True(turbine.HasPosition(out Tile3f position3f) & truck.HasPosition(out Tile2f position2f));
